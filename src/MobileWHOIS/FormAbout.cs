@@ -33,7 +33,7 @@ namespace MobileWHOIS
 	
 			Label l = new Label();
 			// Rows start 30 pixels apart, equal to the label height, so they stack without gaps:
-			// 20, 50, 80, 110.
+			// 20, 50, 80, 110, 140.
 			l.Top = 20;
 			l.Text = "Pocket WebServer";
 			l.Font = new System.Drawing.Font(FontFamily.GenericSerif, 8F, FontStyle.Bold);
@@ -62,16 +62,13 @@ namespace MobileWHOIS
 			l3.TextAlign = ContentAlignment.TopCenter;
 			
 			Label l4 = new Label();
-			// At 135, this label overlaps the one at 110 by 5 pixels (110 + 30 = 140).
-			l4.Top = 135;
+			l4.Top = 140;
 			l4.Text = "HomePage: www.pocketserver.example";
 			l4.Font = new System.Drawing.Font(FontFamily.GenericSansSerif, 8F, FontStyle.Regular);
 			l4.Size = new Size(240,30);
 			l4.TextAlign = ContentAlignment.TopCenter;
 			
 			
-			// Controls added earlier sit higher in the z-order, so l4 draws over l3 where they
-			// overlap.
 			this.Controls.Add(l);
 			this.Controls.Add(l1);
 			this.Controls.Add(l2);
