@@ -29,8 +29,6 @@ namespace MobileWHOIS
 		/// </summary>
 		public FormAbout()
 		{
-			int width = this.Width;
-	
 			Label l = new Label();
 			// Rows start 30 pixels apart, equal to the label height, so they stack without gaps:
 			// 20, 50, 80, 110, 140.
