@@ -14,9 +14,8 @@ namespace HTTPServer.Properties {
 		[EditorBrowsable(EditorBrowsableState.Advanced)]
 		internal static ResourceManager ResourceManager {
 			get {
-				if(object.ReferenceEquals((object)Resources.resourceMan,(object)null)) {
-					ResourceManager resourceManager=new ResourceManager("HTTPServer.Properties.Resources",typeof(Resources).Assembly);
-					Resources.resourceMan=resourceManager;
+				if(object.ReferenceEquals(Resources.resourceMan,null)) {
+					Resources.resourceMan=new ResourceManager("HTTPServer.Properties.Resources",typeof(Resources).Assembly);
 				}
 				return Resources.resourceMan;
 			}
