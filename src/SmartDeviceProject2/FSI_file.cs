@@ -135,7 +135,7 @@ namespace SmartDeviceProject2 {
 			// Room for the loopback listener, the optional public-address listener and one per
 			// local address; slots stay null when the public lookup fails, so stop_srv must skip
 			// null entries.
-			int cnt_svc=(iphe.AddressList.Length)+2;
+			int cnt_svc=iphe.AddressList.Length+2;
 			ThreadStart[] tstart=new ThreadStart[cnt_svc]; thrd=new Thread[cnt_svc];
 			server=new HTTPServer[cnt_svc];
 			int ii=0;
@@ -144,10 +144,10 @@ namespace SmartDeviceProject2 {
 			server[ii].logs=logs;
 			server[ii].port=port;
 			tstart[ii]=new ThreadStart(server[ii].server);
-			string myvar="127.0.0.1";
+			string loopback="127.0.0.1";
 			thrd[ii]=new Thread(tstart[ii]);
-			server[ii].ip=myvar.ToString();
-			thrd[ii].Name="HTTPServer - "+myvar;
+			server[ii].ip=loopback;
+			thrd[ii].Name="HTTPServer - "+loopback;
 			thrd[ii].Start(); ii++;
 			if(WebClient_Whois.state) {
 				string external_address=get_ext_ip;
@@ -159,28 +159,27 @@ namespace SmartDeviceProject2 {
 					server[ii].logs=logs;
 					server[ii].port=port;
 					tstart[ii]=new ThreadStart(server[ii].server);
-					string TTT=external_address;
 					thrd[ii]=new Thread(tstart[ii]);
-					server[ii].ip=TTT.ToString();
-					thrd[ii].Name="HTTPServer - "+TTT;
+					server[ii].ip=external_address;
+					thrd[ii].Name="HTTPServer - "+external_address;
 					thrd[ii].Start(); ii++;
 				}
 			}
-			foreach(IPAddress myvar1 in iphe.AddressList) {
+			foreach(IPAddress ipa in iphe.AddressList) {
 				server[ii]=new HTTPServer();
 				server[ii].wwwroot=wwwroot;
 				server[ii].logs=logs;
 				server[ii].port=port;
 				tstart[ii]=new ThreadStart(server[ii].server);
 				thrd[ii]=new Thread(tstart[ii]);
-				server[ii].ip=myvar1.ToString();
-				string TTT=myvar1.ToString();
+				server[ii].ip=ipa.ToString();
+				string address=ipa.ToString();
 				// Only a non-loopback address without ':' is shown, which leaves out IPv6; with
 				// several addresses the last one in the list wins.
-				if(TTT!="127.0.0.1" && TTT.IndexOf(":")==-1) {
-					all_ip=TTT;
+				if(address!="127.0.0.1" && address.IndexOf(":")==-1) {
+					all_ip=address;
 				}
-				thrd[ii].Name="HTTPServer - "+myvar1;
+				thrd[ii].Name="HTTPServer - "+ipa;
 				thrd[ii].Start(); ii++;
 			}
 			form1.stopButton.Enabled=true;
